@@ -89,15 +89,16 @@ public class ResourceManager : MonoBehaviour
 
         if (availablePower < 0)
         {
-            // Removes power from tagged towers one at a time until the power balance is no longer
+            // Removes power from powered towers one at a time until the power balance is no longer
             // negative.
-            do
+            foreach (GameObject towerObj in GameObject.FindGameObjectsWithTag("Tower"))
             {
-                GameObject towerObj = GameObject.FindGameObjectWithTag("Tower");
                 TileTowerBase tower = towerObj.GetComponent<TileTowerBase>();
-                tower.DePower();
-
-            } while (availablePower < 0);
+                if (tower.powered && availablePower < 0)
+                {
+                    tower.DePower();
+                }
+            }
         }
 	}
 
