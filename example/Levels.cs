@@ -45,6 +45,17 @@ public static class Levels
         Engine.Frame();
     }
 
+    // Hovers the tile or orbit slot, then clicks each button in turn.
+    public static void Build(Component tile, params GameObject[] buttons)
+    {
+        Hover(tile.gameObject);
+        foreach (GameObject button in buttons)
+        {
+            Click(button);
+        }
+        Engine.Frame();
+    }
+
     static void Gameplay()
     {
         GameObject explosion = Prefab("Explosion");

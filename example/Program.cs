@@ -17,12 +17,10 @@ public static class Program
         Tile[] tiles = GameObject.FindGameObjectWithTag("Planet").GetComponentsInChildren<Tile>();
         OrbitTile orbit = Object.FindObjectOfType<OrbitTile>();
         ResourceManager rm = Object.FindObjectOfType<ResourceManager>();
-        Buy("City", tiles[0], tiles[0].cityButton, rm);
-        Buy("Powerplant", tiles[1], tiles[1].powerplantButton, rm);
-        Levels.Hover(tiles[2].gameObject);
-        Levels.Click(tiles[2].towerButton);
-        Buy("Tower1", tiles[2], tiles[2].tower1Button, rm);
-        Buy("Satellite1", orbit, orbit.satellite1Button, rm);
+        Buy("City", rm, tiles[0], tiles[0].cityButton);
+        Buy("Powerplant", rm, tiles[1], tiles[1].powerplantButton);
+        Buy("Tower1", rm, tiles[2], tiles[2].towerButton, tiles[2].tower1Button);
+        Buy("Satellite1", rm, orbit, orbit.satellite1Button);
         Engine.pointer = null;
         Engine.keys.Add(KeyCode.Q);
         Run(1);
@@ -49,11 +47,9 @@ public static class Program
         Say(Application.loadedLevelName == "gameover" ? "game over" : "frame limit reached");
     }
 
-    static void Buy(string what, Component tile, GameObject button, ResourceManager rm)
+    static void Buy(string what, ResourceManager rm, Component tile, params GameObject[] buttons)
     {
-        Levels.Hover(tile.gameObject);
-        Levels.Click(button);
-        Run(1);
+        Levels.Build(tile, buttons);
         Say("bought " + what + ": money $" + rm.money + ", power " + rm.availablePower + "/" + rm.totalPower);
     }
 

@@ -28,17 +28,6 @@ public class GameTests
         slots = main.GetComponentsInChildren<OrbitTile>();
     }
 
-    // Hovers the tile or slot, then clicks each button in turn.
-    static void Build(Component tile, params GameObject[] buttons)
-    {
-        Levels.Hover(tile.gameObject);
-        foreach (GameObject button in buttons)
-        {
-            Levels.Click(button);
-        }
-        Levels.Run(1);
-    }
-
     static void Press(KeyCode key)
     {
         Engine.keys.Add(key);
@@ -185,17 +174,17 @@ public class GameTests
     public void ShortMoneyBuysNothingAndShortPowerPowersNothing()
     {
         Gameplay();
-        Build(tiles[0], tiles[0].towerButton, tiles[0].tower1Button);
+        Levels.Build(tiles[0], tiles[0].towerButton, tiles[0].tower1Button);
         TileTowerBase tower = (TileTowerBase)tiles[0].tileEntity;
         Assert.False(tower.powered);
         Levels.Run(5);
-        Build(tiles[0], tiles[0].powerButton);
+        Levels.Build(tiles[0], tiles[0].powerButton);
         Assert.False(tower.powered);
         Assert.Equal(0, rm.availablePower);
 
         rm.money = 99;
-        Build(tiles[1], tiles[1].cityButton);
-        Build(slots[0], slots[0].satellite2Button);
+        Levels.Build(tiles[1], tiles[1].cityButton);
+        Levels.Build(slots[0], slots[0].satellite2Button);
         Assert.True(tiles[1].IsEmpty() && slots[0].IsEmpty());
         Assert.Equal(99, rm.money);
     }
@@ -204,14 +193,14 @@ public class GameTests
     public void ThePowerButtonTogglesATowersPowerOverlayAndCost()
     {
         Gameplay();
-        Build(tiles[0], tiles[0].powerplantButton);
-        Build(tiles[1], tiles[1].towerButton, tiles[1].tower1Button);
+        Levels.Build(tiles[0], tiles[0].powerplantButton);
+        Levels.Build(tiles[1], tiles[1].towerButton, tiles[1].tower1Button);
         TileTowerBase tower = (TileTowerBase)tiles[1].tileEntity;
         Assert.True(tower.powered);
         Assert.Equal(7, rm.availablePower);
         Assert.Contains(tower.poweredOverlay, tower.renderer.materials);
         Levels.Run(5);
-        Build(tiles[1], tiles[1].powerButton);
+        Levels.Build(tiles[1], tiles[1].powerButton);
         Assert.False(tower.powered);
         Assert.Equal(10, rm.availablePower);
         Assert.DoesNotContain(tower.poweredOverlay, tower.renderer.materials);
@@ -231,7 +220,7 @@ public class GameTests
         Assert.Equal(money - Price(slots[0].satellite1Button), rm.money);
         Near(slots[0].satellite2Button.transform.position, slots[0].satellite.transform.position);
         Assert.False(Shown(slots[0].satellite1Button));
-        Build(slots[1], slots[1].satellite1Button);
+        Levels.Build(slots[1], slots[1].satellite1Button);
         float ring1 = slots[0].transform.localRotation.eulerAngles.z;
         float ring2 = slots[1].transform.localRotation.eulerAngles.z;
         Levels.Run(10);
@@ -243,7 +232,7 @@ public class GameTests
     public void ASatelliteSurvivesOneHitFewerThanItsHealthAndItsSlotTurnsBack()
     {
         Gameplay();
-        Build(slots[0], slots[0].satellite1Button);
+        Levels.Build(slots[0], slots[0].satellite1Button);
         Satellite satellite = slots[0].satellite;
         for (int hits = satellite.health; hits > 1; hits--)
         {
@@ -261,10 +250,10 @@ public class GameTests
     public void APulsePaysOutChargesPoweredTowersStartsEffectsAndLightsTiles()
     {
         Gameplay();
-        Build(tiles[0], tiles[0].cityButton);
-        Build(tiles[1], tiles[1].powerplantButton);
-        Build(tiles[2], tiles[2].towerButton, tiles[2].tower1Button);
-        Build(slots[0], slots[0].satellite1Button);
+        Levels.Build(tiles[0], tiles[0].cityButton);
+        Levels.Build(tiles[1], tiles[1].powerplantButton);
+        Levels.Build(tiles[2], tiles[2].towerButton, tiles[2].tower1Button);
+        Levels.Build(slots[0], slots[0].satellite1Button);
         ParticleSystem pulse = ((TileTowerBase)tiles[2].tileEntity).pulse;
         ParticleSystem effect = slots[0].satellite.GetComponentInChildren<SatelliteEffect>().GetComponent<ParticleSystem>();
         int money = rm.money;
@@ -289,9 +278,9 @@ public class GameTests
     public void APowerDeficitDepowersEachPoweredTowerItTakes()
     {
         Gameplay();
-        Build(tiles[0], tiles[0].powerplantButton);
-        Build(tiles[1], tiles[1].towerButton, tiles[1].tower1Button);
-        Build(tiles[2], tiles[2].towerButton, tiles[2].tower1Button);
+        Levels.Build(tiles[0], tiles[0].powerplantButton);
+        Levels.Build(tiles[1], tiles[1].towerButton, tiles[1].tower1Button);
+        Levels.Build(tiles[2], tiles[2].towerButton, tiles[2].tower1Button);
         TileTowerBase first = (TileTowerBase)tiles[1].tileEntity;
         TileTowerBase second = (TileTowerBase)tiles[2].tileEntity;
         Assert.True(first.powered && second.powered);
@@ -323,7 +312,7 @@ public class GameTests
     public void AMeteorHittingABuildingDamagesThePlanetAndClearsTheTile()
     {
         Gameplay();
-        Build(tiles[0], tiles[0].cityButton);
+        Levels.Build(tiles[0], tiles[0].cityButton);
         GameObject city = tiles[0].tileEntity.gameObject;
         Meteor meteor = Drop(city.transform.position + tiles[0].transform.up * 1.5f);
         Levels.Run(1);
@@ -337,7 +326,7 @@ public class GameTests
     public void ADeadMeteorSparesBuildingsOtherHitsJustExplodeAndOnlyMeteorsSound()
     {
         Gameplay();
-        Build(tiles[0], tiles[0].cityButton);
+        Levels.Build(tiles[0], tiles[0].cityButton);
         Meteor dead = Drop(tiles[0].tileEntity.transform.position + tiles[0].transform.up * 1.5f);
         dead.Die();
         Levels.Run(1);
@@ -391,9 +380,9 @@ public class GameTests
     public void APoweredTowersPulseAndSatelliteEffectsPushOrKillMeteors()
     {
         Gameplay();
-        Build(tiles[0], tiles[0].powerplantButton);
-        Build(tiles[4], tiles[4].towerButton, tiles[4].tower1Button);
-        Build(slots[0], slots[0].satellite2Button);
+        Levels.Build(tiles[0], tiles[0].powerplantButton);
+        Levels.Build(tiles[4], tiles[4].towerButton, tiles[4].tower1Button);
+        Levels.Build(slots[0], slots[0].satellite2Button);
         TileTowerBase tower = (TileTowerBase)tiles[4].tileEntity;
         RunUntil(() => tower.pulse.isPlaying);
         Vector3 up = tiles[4].transform.up;
@@ -409,7 +398,7 @@ public class GameTests
     public void ASatelliteEffectGoesOfflineAtItsLimitUntilTheNextPulse()
     {
         Gameplay();
-        Build(slots[0], slots[0].satellite3Button);
+        Levels.Build(slots[0], slots[0].satellite3Button);
         ParticleSystem effect = slots[0].satellite.GetComponentInChildren<SatelliteEffect>().GetComponent<ParticleSystem>();
         RunUntil(() => effect.isPlaying);
         Drop(effect.transform.position + new Vector3(3, 0, 0));
