@@ -146,6 +146,7 @@ public class CameraControls : MonoBehaviour
 
     public void SetCenterTarget(GameObject obj)
     {
+        centerTarget = obj;
         // Parenting resets local position, so the camera's world position changes here; SlideTo
         // restores it afterwards.
         transform.parent = obj.transform;

@@ -63,8 +63,8 @@ public class Planet : MonoBehaviour
 
     public void Damage(int amount)
     {
-        // Zero damage is ignored so no damage material is stacked.
-        if (amount == 0)
+        // Zero damage is ignored so no damage material is stacked; a dying planet takes no more.
+        if (amount == 0 || health <= 0)
         {
             return;
         }

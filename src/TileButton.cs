@@ -8,6 +8,7 @@ public class TileButton : MonoBehaviour
 	{
         // The price label is filled only when a TextMesh child exists; the parent decides whether
         // it is a ground or an orbit tile.
+        orbitTile = transform.parent.GetComponent<OrbitTile>() != null;
         if (GetComponentInChildren<TextMesh>() != null)
         {
             if (transform.parent.GetComponent<Tile>() != null)
@@ -17,9 +18,6 @@ public class TileButton : MonoBehaviour
             else if (transform.parent.GetComponent<OrbitTile>() != null)
             {
                 GetComponentInChildren<TextMesh>().text = "" + transform.parent.GetComponent<OrbitTile>().GetButtonPrice(buttonName);
-                // Defaults to false, so a button without a label or with neither parent type sends
-                // clicks to Tile.
-                orbitTile = true;
             }
         }
 	}

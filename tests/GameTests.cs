@@ -129,11 +129,12 @@ public class GameTests
         Collider mainSphere = main.GetComponentInChildren<PlanetClickSphere>().collider;
         Collider otherSphere = other.GetComponentInChildren<PlanetClickSphere>().collider;
         Assert.False(mainSphere.enabled);
+        other.planetSize = 2;
         Levels.Click(otherSphere.gameObject);
         Levels.Run(70);
         Transform cam = Camera.main.transform;
         Assert.Equal(other.transform, cam.parent);
-        Near(new Vector3(0, 0, -40), cam.localPosition);
+        Near(new Vector3(0, 0, -20), cam.localPosition);
         Assert.True(other.mainPlanet && !main.mainPlanet);
         Assert.True(mainSphere.enabled && !otherSphere.enabled);
         Levels.Click(main.gameObject);
@@ -226,6 +227,14 @@ public class GameTests
         Levels.Run(10);
         Assert.Equal(ring1 + 3, slots[0].transform.localRotation.eulerAngles.z, 2);
         Assert.Equal(ring2 - 1.5, slots[1].transform.localRotation.eulerAngles.z, 2);
+
+        // A button without a price label still sends its click to the orbit slot.
+        GameObject unlabelled = new GameObject("Satellite1Button");
+        unlabelled.transform.parent = slots[2].transform;
+        unlabelled.AddComponent<TileButton>().buttonName = "Satellite1Button";
+        unlabelled.AddComponent<Collider>();
+        Levels.Click(unlabelled);
+        Assert.False(slots[2].IsEmpty());
     }
 
     [Fact]
