@@ -55,13 +55,13 @@ public class CameraControls : MonoBehaviour
 	{
         // Pan speed shrinks as the target zoom distance grows: with distance 9, input is scaled by
         // 1/10.
-        transform.position += new Vector3(Input.GetAxis("Horizontal") * Time.deltaTime * movementSpeed * (1 / (distances[targetDistanceIndex] + 1)), Input.GetAxis("Vertical") * Time.deltaTime * movementSpeed * (1 / (((1) + distances[targetDistanceIndex]) / 1)), 0);
+        transform.position += new Vector3(Input.GetAxis("Horizontal") * Time.deltaTime * movementSpeed * (1 / (distances[targetDistanceIndex] + 1)), Input.GetAxis("Vertical") * Time.deltaTime * movementSpeed * (1 / (distances[targetDistanceIndex] + 1)), 0);
 
         if(sliding)
         {
             // The lerp starts from the current position each frame, so with a rising curve the
             // camera eases in even at a linear curve value.
-            transform.localPosition = Vector3.Lerp(new Vector3(transform.localPosition.x, transform.localPosition.y, transform.localPosition.z), new Vector3(0, 0, GetZoomDistance(targetDistanceIndex)), slideCurve.Evaluate(slideTime++ / slideMaxTime));
+            transform.localPosition = Vector3.Lerp(transform.localPosition, new Vector3(0, 0, GetZoomDistance(targetDistanceIndex)), slideCurve.Evaluate(slideTime++ / slideMaxTime));
             // Sliding ends only once within 0.1 units of the target; until then zoom input is
             // ignored.
             if(Vector3.Distance(transform.localPosition, new Vector3(0, 0, GetZoomDistance(targetDistanceIndex))) < 0.1f)

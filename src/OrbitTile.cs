@@ -49,7 +49,7 @@ public class OrbitTile : MonoBehaviour
         {
             // Only occupied tiles spin, and faster on inner rings: ring 1 turns 0.3 degrees per
             // step, ring 3 turns 0.1.
-            transform.localRotation = Quaternion.Euler(transform.localRotation.eulerAngles + new Vector3(0f, 0f, 3f / ((float)ringIndex) * 0.1f * direction));
+            transform.localRotation = Quaternion.Euler(transform.localRotation.eulerAngles + new Vector3(0f, 0f, 3f / ringIndex * 0.1f * direction));
         }
     }
 

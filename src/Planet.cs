@@ -86,7 +86,7 @@ public class Planet : MonoBehaviour
             }
             // The index grows with lost health: with 4 materials and half health lost, index 2.
             // Each hit adds one more material to the renderer.
-            mats.Add(damageMaterials[Mathf.FloorToInt((1 - ((float)health / (float)maxHealth)) * damageMaterials.Length)]);
+            mats.Add(damageMaterials[Mathf.FloorToInt((1 - ((float)health / maxHealth)) * damageMaterials.Length)]);
             renderer.materials = mats.ToArray();
         }
     }
