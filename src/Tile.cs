@@ -224,7 +224,7 @@ public class Tile : MonoBehaviour
         return tileEntity == null;
     }
 
-    public void ReceievePulse()
+    public void ReceivePulse()
     {
         renderer.material = selectedMaterial;
         if (ShouldChangeBG())

@@ -34,7 +34,7 @@ public class TileGrid : MonoBehaviour {
 	/// </summary>
 	public void ReceivePulse() {
 		foreach(Tile t in tiles) {
-			t.ReceievePulse();
+			t.ReceivePulse();
 		}
 		foreach(OrbitTile o in orbitTiles) {
 			o.ReceivePulse();
